@@ -1,0 +1,7 @@
+/// <summary>
+/// Uses the base EnemyMove behaviour unchanged.
+/// </summary>
+public class EnemyDefaultMove : EnemyMove
+{
+
+}
