@@ -76,6 +76,8 @@ public class EnemyBoss : MonoBehaviour
 
     public void Die()
     {
+        dieParticleAnim = Instantiate(bossDieParticle, transform.position, Quaternion.identity).GetComponent<Animator>();
+        StartCoroutine(DieAnimationSync());
     }
 
     private bool firstDisable = true;

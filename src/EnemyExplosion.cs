@@ -56,7 +56,7 @@ public class EnemyExplosion : MonoBehaviour
     IEnumerator Explosion()
     {
         yield return new WaitForSeconds(0.2f);
-        AudioManager.Instance.PlaySFX("cannon_explosion_explo");
+        AudioManager.Instance.PlaySFX("enemy_explosion_explo");
         if (explosionObj)
         {
             Instantiate(explosionObj, transform.position, Quaternion.identity);

@@ -24,6 +24,7 @@ public partial class EnemyHealth : MonoBehaviour
         // Resets to the stored maximum on reuse; a value set by SetHp carries over to the next
         // use.
         myHp = myHpMax;
+        isDie = false;
     }
 
     public void SetHp(float maxHp)

@@ -9,7 +9,7 @@ public class EnemySpawnManager : MonoBehaviour
 
     // 보스(2개, 각도 회전하는 총알 쏘는보스, 각도로 고정시켜서 아래 총알쏘는 보스)
     List<GameObject> spawnObjectList = new List<GameObject>();
-    List<string> bossObjPoolName = new List<string>();
+    List<string> bossObjPoolName = new List<string>() { "BossRadial", "BossCross", "BossDiagonal", "BossDirectShot", "BossExplosion", "BossLaser", "BossDownEnemy", "BossMeteor" };
     public float offsetY = 0.2f; // 스폰 y 위치 랜덤 오프셋
 
     [SerializeField]
@@ -130,7 +130,7 @@ public class EnemySpawnManager : MonoBehaviour
     /// <summary>
     /// One wave every 2 seconds of scaled time: a 3% boss roll (Random.Range(0,100) gives 0..99) or
     /// a normal wave, then extra types once myHeightRatio passes 0.5. enemyLevel rises by one per
-    /// wave only while it is below 5.
+    /// wave.
     /// </summary>
     IEnumerator SpawnCheck()
     {
@@ -169,10 +169,7 @@ public class EnemySpawnManager : MonoBehaviour
                     Spawn(cameraTrans.position.y + 5f, EENEMYTYPE.SHOOT);
                 }
             }
-            else
-            {
-                enemyLevel++;
-            }
+            enemyLevel++;
             yield return new WaitForSeconds(2f);
         }
     }
