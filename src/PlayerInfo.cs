@@ -126,6 +126,142 @@ public class PlayerInfo : MonoBehaviour {
 
     public List<ESUBCANNON> cannonSortList = new List<ESUBCANNON>();
 
+    /// <summary>
+    /// 씬에 있는 PlayerInfo(스프라이트를 가진 것)가 Instance가 되고, 저장된 정보를 불러온다.
+    /// </summary>
+    void Awake()
+    {
+        sInstance = this;
+
+        tutorialShow = ObscuredPrefs.GetBool("TUTORIAL", true);
+        howToPlayShow = ObscuredPrefs.GetBool("HOWTOPLAY", true);
+        watchRatePopup = ObscuredPrefs.GetBool(WATCHRATEPOPUP, false);
+        gamestartCountForRate = ObscuredPrefs.GetInt("GAMESTARTCOUNT", 0);
+
+        if (ObscuredPrefs.HasKey(MYDATA))
+        {
+            // SaveData가 저장한 Base64를 다시 MySaveData로 (뒤에 붙은 0 바이트는 읽지 않는다)
+            BinaryFormatter bf = new BinaryFormatter();
+            MemoryStream mStream = new MemoryStream(Convert.FromBase64String(ObscuredPrefs.GetString(MYDATA)));
+            myData = (MySaveData)bf.Deserialize(mStream);
+        }
+        else
+        {
+            myData = new MySaveData(0);
+            // 빈 슬롯은 NONE_END (0은 NORMAL 이라서)
+            for (int i = 0; i < myData.subEquip.Length; i++)
+            {
+                myData.subEquip[i] = ESUBCANNON.NONE_END;
+            }
+        }
+        ShowCoin = myData.myCoin;
+    }
+
+    // 게임 오버시: 최고 점수, 이번 판에 얻은 코인 저장
+    public void ScoreSave()
+    {
+        if (GameManager.Instance.score > myData.bestScore)
+        {
+            myData.bestScore = GameManager.Instance.score;
+        }
+        AddCoin(GameManager.Instance.gameGetCoin, true);
+    }
+
+    /// <summary>
+    /// isX2가 true면 코인 2배 상품을 산 경우 두 배로 준다. 음수면 쓴다.
+    /// </summary>
+    public void AddCoin(int coin, bool isX2)
+    {
+        if (isX2 && myData.isCoinX2)
+        {
+            coin *= 2;
+        }
+        myData.myCoin = myData.myCoin + coin;
+        ShowCoin = myData.myCoin;
+        SaveData();
+    }
+
+    public void SoundOn()
+    {
+        myData.isSoundOn = true;
+        SaveData();
+    }
+    public void SoundOff()
+    {
+        myData.isSoundOn = false;
+        SaveData();
+    }
+    public void MusicOn()
+    {
+        myData.isMusicOn = true;
+        SaveData();
+    }
+    public void MusicOff()
+    {
+        myData.isMusicOn = false;
+        SaveData();
+    }
+
+    /// <summary>
+    /// 함재기의 CannonData. NORMAL은 subDefaultCannon, NONE_END는 잠수함 자신의 cannonDefault.
+    /// </summary>
+    public ref CannonData GetCannonData(ESUBCANNON subType)
+    {
+        switch (subType)
+        {
+            case ESUBCANNON.NORMAL:
+                return ref myData.subDefaultCannon;
+            case ESUBCANNON.SPLASH:
+                return ref myData.subSplashCannon;
+            case ESUBCANNON.GUIDE:
+                return ref myData.subGuideCannon;
+            case ESUBCANNON.STRAIGHT:
+                return ref myData.subStraightCannon;
+            case ESUBCANNON.ROTATE:
+                return ref myData.subRotateCannon;
+            case ESUBCANNON.RUSH:
+                return ref myData.subRushCannon;
+            case ESUBCANNON.V:
+                return ref myData.subVCannon;
+            case ESUBCANNON.SHIELD:
+                return ref myData.subShieldCannon;
+            case ESUBCANNON.BARRIER:
+                return ref myData.subBarrierCannon;
+            case ESUBCANNON.LASER:
+                return ref myData.subLaserCannon;
+            case ESUBCANNON.SATELLITE:
+                return ref myData.subSatelliteCannon;
+            case ESUBCANNON.THUNDER:
+                return ref myData.subThunderCannon;
+        }
+        return ref myData.cannonDefault;
+    }
+
+    public bool GetSubCannonHave(ESUBCANNON subType)
+    {
+        return subType != ESUBCANNON.NONE_END && GetCannonData(subType).cannon_have;
+    }
+
+    // 함재기를 가진다 (코인 구매, 인앱 구매)
+    public void GetSubCannon(ESUBCANNON subType)
+    {
+        GetCannonData(subType).cannon_have = true;
+        SaveData();
+    }
+
+    // 공격력: 파워 레벨 (레벨 1 = 1)
+    public float GetSubCannonDamage(ESUBCANNON subType)
+    {
+        return GetCannonData(subType).level_power;
+    }
+
+    // 연료: 연료 레벨 x 100
+    public float GetSubCannonFuel(ESUBCANNON subType)
+    {
+        return GetCannonData(subType).level_fuel * 100f;
+    }
+
+
     public void SaveData()
     {
 

@@ -41,6 +41,27 @@ public class ScoreScene : MonoBehaviour
         PlayerInfo.Instance.AddCoin(showADSGetCoin, false);
     }
 
+    /// <summary>
+    /// 스코어 화면이 열릴 때 (UIManager.ScoreSceneDirection): 최고 점수, 이번 판 코인, 광고 보상 코인 표시 후 점수 연출
+    /// </summary>
+    public void ScoreSceneOn()
+    {
+        int getCoin = GameManager.Instance.gameGetCoin;
+        if (PlayerInfo.Instance.myData.isCoinX2)
+        {
+            getCoin *= 2;
+        }
+        bestScoreText.text = PlayerInfo.Instance.myData.bestScore + "M";
+        thisRoundGetCoinText.text = getCoin.ToString();
+
+        // 광고를 보면 이번 판 코인만큼 (최소 10)
+        showADSGetCoin = Mathf.Max(getCoin, 10);
+        getCoinAdsText.text = showADSGetCoin.ToString();
+        getCoinAdsBalloonText.text = "+" + showADSGetCoin;
+
+        StartCoroutine(ScoreDirection());
+    }
+
     private IEnumerator ScoreDirection()
     {
         int startScore = 0;

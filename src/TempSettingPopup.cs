@@ -7,7 +7,7 @@ using UnityEngine.UI;
 public class TempSettingPopup : MonoBehaviour
 {
     public Submarine player;
-    public TouchPad pad;
+    public TouchBoost pad;
     public DefaultCannon dc;
 
     [SerializeField]

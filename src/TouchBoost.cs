@@ -16,6 +16,10 @@ public class TouchBoost : MonoBehaviour, IPointerDownHandler,  IDragHandler, IPo
     private int pointerId = -99;
     private Vector3 screenToWorldPosition = Vector3.zero;
     public Vector2 ControlDirNormalize { get; private set; }
+    // -99 이면 터치 없음
+    public int touchID { get { return pointerId; } }
+    // 조작 반대로 (TempSettingPopup)
+    public bool isReverse = false;
 
     private void Awake()
     {
@@ -61,6 +65,17 @@ public class TouchBoost : MonoBehaviour, IPointerDownHandler,  IDragHandler, IPo
         Reset();
     }
 
+    // 잡고 있는 터치를 놓는다 (일시정지, 게임오버)
+    public void TouchUp()
+    {
+        if (pointerId == -99)
+            return;
+
+        player.FireStop();
+
+        Reset();
+    }
+
     private void Reset()
     {
         pointerId = -99;
@@ -77,6 +92,6 @@ public class TouchBoost : MonoBehaviour, IPointerDownHandler,  IDragHandler, IPo
 
         // Force is applied in FixedUpdate rather than in the drag events, so the push stays steady
         // even when the finger is not moving.
-        player.AddForce(ControlDirNormalize.normalized);
+        player.AddForce(isReverse ? -ControlDirNormalize.normalized : ControlDirNormalize.normalized);
     }
 }

@@ -391,7 +391,7 @@ public partial class UIManager : MonoBehaviour
     [SerializeField]
     private GameObject pausedPopup;
 
-    public TouchPanel touchPanel;
+    public TouchBoost touchPanel;
     [SerializeField]
     private GameObject howToPlayObj;
     [SerializeField]
