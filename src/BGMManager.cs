@@ -44,12 +44,12 @@ public class BGMManager
     }
 
     /// <summary>
-    /// 멈춰 둔 배경음이 있으면 다시 틀고 true, 없으면 false.
+    /// 멈춰 둔 배경음이 있고 음악이 켜져 있으면 다시 틀고 true, 아니면 false.
     /// </summary>
     public bool UnPauseBGM()
     {
         AudioSource bgm = AudioManager.Instance.bgmSource;
-        if (pausedSource == null || pausedSource != bgm)
+        if (pausedSource == null || pausedSource != bgm || !PlayerInfo.Instance.myData.isMusicOn)
         {
             return false;
         }
