@@ -175,10 +175,19 @@ namespace UnityEngine
         {
             bool da = a.body != null && !a.body.isKinematic, db = b.body != null && !b.body.isKinematic;
             if (!da && !db) return;
+            var box = b as BoxCollider2D ?? a as BoxCollider2D;
+            var circle = a as CircleCollider2D ?? b as CircleCollider2D;
             Vector2 d = a.center - b.center;
+            if (box != null && circle != null)
+            {
+                // circle against box: along the line from the box's nearest point to the circle's centre
+                Vector2 near = new Vector2(Mathf.Clamp(circle.center.x, box.center.x - box.half.x, box.center.x + box.half.x),
+                                           Mathf.Clamp(circle.center.y, box.center.y - box.half.y, box.center.y + box.half.y));
+                d = circle == a ? a.center - near : near - b.center;
+            }
             float dist = d.magnitude;
             Vector2 n = dist > 1e-6f ? d / dist : Vector2.up;
-            float depth = a.Reach(n) + b.Reach(n) - dist;
+            float depth = box != null && circle != null ? circle.r - dist : a.Reach(n) + b.Reach(n) - dist;
             if (depth <= 0) return;
             if (da) Push(a, n, db ? depth / 2 : depth);
             if (db) Push(b, -n, da ? depth / 2 : depth);
