@@ -67,8 +67,8 @@ public class EnemySpawnManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Only enemies still active get GameOverDie. The list is cleared afterwards so the next
-    /// SpawnStart begins empty.
+    /// Only enemies still active get GameOverDie. The list is cleared and the waves stop afterwards
+    /// so the next SpawnStart begins empty.
     /// </summary>
     public void GameOver()
     {
@@ -84,6 +84,7 @@ public class EnemySpawnManager : MonoBehaviour
             }
         }
         spawnObjectList.Clear();
+        StopCoroutine("SpawnCheck");
 
         // 효과음 딜레이 걸어서 사운드 하게 만들어봄
         StartCoroutine(GameOverSoundSync());
