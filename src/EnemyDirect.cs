@@ -64,13 +64,13 @@ public class EnemyDirect : MonoBehaviour
         }
     }
     /// <summary>
-    /// Translate works in local space, so MoveDir is read relative to the current rotation.
+    /// Moves along MoveDir in world space, whatever way the enemy is turned.
     /// </summary>
     IEnumerator Move()
     {
         while (true)
         {
-            transform.Translate(MoveDir * moveSpeed * Time.deltaTime);
+            transform.Translate(MoveDir * moveSpeed * Time.deltaTime, Space.World);
             yield return null;
         }
     }

@@ -365,8 +365,10 @@ public class EnemySpawnManager : MonoBehaviour
                 break;
         }
 
-        ObjectPoolManager.TryGetNextObject(name, pos, rot, out newObj);
-        spawnObjectList.Add(newObj);
+        if (ObjectPoolManager.TryGetNextObject(name, pos, rot, out newObj))
+        {
+            spawnObjectList.Add(newObj);
+        }
     }
 
     public void RemoveEnemyListMe(GameObject enemyObj)

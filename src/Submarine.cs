@@ -142,7 +142,7 @@ public partial class Submarine : MonoBehaviour
     }
     /// <summary>
     /// Fuel drains 1 per second, so a full tank of 100 lasts 100 s. When it hits zero the next sub
-    /// cannon takes over, or the submarine dies if there is none.
+    /// cannon takes over, or the submarine dies if there is none. The drain ends with the submarine.
     /// </summary>
     IEnumerator DownFuelCoroutine()
     {
@@ -151,7 +151,7 @@ public partial class Submarine : MonoBehaviour
         {
             isHaveSubCannon = true;
         }
-        while (true)
+        while (!isDie)
         {
             fuelNow -= (fuelMinusPerSec * Time.deltaTime);
             if (fuelNow <= 0)
@@ -161,7 +161,7 @@ public partial class Submarine : MonoBehaviour
                 {
                     Die();
                 }
-                else
+                else if (UIManager.Instance.touchPanel.touchID != -99)
                 {
                     FireReStart();
                 }

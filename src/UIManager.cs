@@ -71,9 +71,8 @@ public partial class UIManager : MonoBehaviour
     void AskQuit()
     {
         AudioManager.PlayButtonClick();
-        // Only the second callback acts, so one choice closes the dialog and the other quits the
-        // app.
-        MobileNativePopups.OpenAlertDialog("", "", "Yes", "No"
+        // Only the second callback acts, so "No" closes the dialog and "Yes" quits the app.
+        MobileNativePopups.OpenAlertDialog("", "", "No", "Yes"
             , () =>
             {
 
@@ -411,12 +410,13 @@ public partial class UIManager : MonoBehaviour
     //FuelGauge를 셋팅해줌. 1이 100% 0이 0%
     public void SetFuelGaugeFillAmount(float ratio)
     {
-        // A full gauge stops any running blink and returns the gauge and its particles to green,
-        // so a refill mid-warning leaves no red behind.
+        // A full gauge stops any running blink, hides the warning and returns the gauge and its
+        // particles to green, so a refill mid-warning leaves no red behind.
         if (ratio == 1)
         {
             ParticleSystem comp = fuelGaugeTopImage.GetComponentInChildren<ParticleSystem>();
             StopCoroutine("BlinkFuelGauge");
+            warningObj.SetActive(false);
             fuelGaugeTopImage.color = myColor.GetColor(0, 255, 137);
             comp.startColor = myColor.GetColor(0, 255, 137);
         }

@@ -225,6 +225,12 @@ public class PlayTests
             Assert.Equal(5f, CameraY, 2);
             Assert.True(Count<EnemyCross>() > 0);
             Assert.Equal("1", game.Shown("bosses"));
+            // The four arms of a cross fly four ways, 90 degrees apart.
+            GameObject cross = Engine.Objects.First(o => o.activeInHierarchy && o.GetComponent<EnemyCross>() != null);
+            Play(game, "wait 2");
+            Vector3[] arms = cross.GetComponentsInChildren<EnemyDirect>().Select(d => (d.transform.position - cross.transform.position).normalized).ToArray();
+            Assert.Equal(4, arms.Length);
+            Assert.All(arms, a => Assert.Single(arms, b => Vector3.Dot(a, b) > 0.9f));
             for (int i = 0; i < 40 && boss.activeSelf; i++)
             {
                 Play(game, "wait 0.5");
@@ -358,7 +364,10 @@ public class PlayTests
             Play(game, Round);
             Play(game, "key A");
             Assert.EndsWith("(dead)", game.Shown("player"));
-            Play(game, "wait 4.3");
+            string fuel = game.Shown("fuel");
+            Play(game, "wait 2");
+            Assert.Equal(fuel, game.Shown("fuel"));
+            Play(game, "wait 2.3");
             Assert.Equal("Score", game.Shown("screens"));
             Play(game, "tap ScoreHome", "wait 1", "tap SettingOpen");
             GameManager before = GameManager.Instance;
@@ -507,6 +516,9 @@ public class PlayRuleTests
             Assert.True(Submarine.Instance.selectedCannon[1].activeSelf);
             Play(game, "wait 4.5");
             Assert.True(splash == null);
+            Assert.Equal(0, PlayTests.Count<Projectile>());
+            // With no shot fired the enemies come through: hits aside, only the drain empties the last tank.
+            Submarine.Instance.isInvincible = true;
             Play(game, "wait 95");
             Assert.False(Submarine.Instance.isDie);
             Play(game, "wait 5");
@@ -526,14 +538,19 @@ public class PlayRuleTests
             Equip(ESUBCANNON.NORMAL, ESUBCANNON.GUIDE);
             Play(game, PlayTests.Round);
             Play(game, PlayTests.TouchAt(0f, 1f));
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < 4; i++)
             {
                 Assert.Equal("NORMAL", game.Shown("plane"));
                 HitPlayer();
                 Play(game, "wait 1");
             }
+            Play(game, "wait 1");
+            Assert.Equal("on", game.Shown("warning"));
+            HitPlayer();
+            Play(game, "wait 1");
             Assert.Equal("GUIDE", game.Shown("plane"));
             Assert.Equal(0.99f, Fuel(game), 2);
+            Assert.Null(game.Shown("warning"));
             Assert.Contains(Engine.Objects, o => o.activeInHierarchy && o.GetComponent<GuideMissile>() != null);
             for (int i = 0; i < 5; i++)
             {
@@ -620,7 +637,19 @@ public class PlayRuleTests
         using (Game game = new Game(2))
         {
             Play(game, PlayTests.Round);
-            Play(game, "key A", "wait 4.5");
+            // A wave that finds its pools empty takes nothing, and the round still ends and is reported.
+            List<GameObject> taken = new List<GameObject>();
+            foreach (string pool in new[] { "Enemy", "EnemyBar" })
+            {
+                while (ObjectPoolManager.TryGetNextObject(pool, new Vector3(0f, 100f, 0f), Quaternion.identity, out GameObject go))
+                {
+                    taken.Add(go);
+                }
+            }
+            Play(game, "wait 4");
+            taken.ForEach(go => go.SetActive(false));
+            string output = ScreenTests.Output(() => Play(game, "key A", "wait 4.5"));
+            Assert.Contains("LeaderBoard Report Score", output);
             Assert.Equal("Score", game.Shown("screens"));
             int level = EnemySpawnManager.Instance.enemyLevel;
             Play(game, "wait 20");

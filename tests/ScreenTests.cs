@@ -109,7 +109,7 @@ public class ScreenTests
             Play(game, "key Escape", "wait 1.5");
             Assert.Equal("Main", game.Shown("screens"));
             Play(game, "key Escape");
-            Assert.Equal("[1: Yes] [2: No]", game.Shown("dialog"));
+            Assert.Equal("[1: No] [2: Yes]", game.Shown("dialog"));
             Play(game, "answer 1");
             Assert.Null(game.Shown("dialog"));
             Assert.False(UnityHost.Engine.QuitRequested);

@@ -5,6 +5,8 @@ using UnityHost;
 
 namespace UnityEngine
 {
+    public enum Space { World, Self }
+
     public class Transform : Component
     {
         internal Transform parentT;
@@ -65,6 +67,7 @@ namespace UnityEngine
 
         public void Translate(Vector3 translation) => position += TransformDirection(translation);
         public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
+        public void Translate(Vector3 translation, Space relativeTo) => position += relativeTo == Space.World ? translation : TransformDirection(translation);
 
         public void Rotate(float xAngle, float yAngle, float zAngle)
         {
