@@ -16,7 +16,7 @@ namespace GoogleMobileAds.Api
         public static readonly AdSize SmartBanner = new AdSize();
     }
 
-    public enum AdPosition { Top, Bottom }
+    public enum AdPosition { Bottom }
 
     public class InterstitialAd
     {

@@ -75,7 +75,6 @@ public class SupersonicError
 {
     readonly int code;
     readonly string description;
-    public SupersonicError(int code, string description) { this.code = code; this.description = description; }
     public int getCode() => code;
     public string getDescription() => description;
 }

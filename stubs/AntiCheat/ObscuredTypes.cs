@@ -12,8 +12,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
         public static implicit operator ObscuredInt(int v) => new ObscuredInt { value = v };
         public static implicit operator int(ObscuredInt o) => o.value;
-        public static ObscuredInt operator ++(ObscuredInt o) => o.value + 1;
-        public static ObscuredInt operator --(ObscuredInt o) => o.value - 1;
         public override string ToString() => value.ToString();
     }
 

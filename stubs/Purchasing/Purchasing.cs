@@ -6,10 +6,10 @@ using System.Collections.Generic;
 
 namespace UnityEngine.Purchasing
 {
-    public enum ProductType { Consumable, NonConsumable, Subscription }
-    public enum PurchaseProcessingResult { Complete, Pending }
-    public enum PurchaseFailureReason { PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid, UserCancelled, PaymentDeclined, DuplicateTransaction, Unknown }
-    public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
+    public enum ProductType { NonConsumable }
+    public enum PurchaseProcessingResult { Complete }
+    public enum PurchaseFailureReason { UserCancelled }
+    public enum InitializationFailureReason { }
 
     public static class GooglePlay { public const string Name = "GooglePlay"; }
 
@@ -32,8 +32,7 @@ namespace UnityEngine.Purchasing
     public class ProductDefinition
     {
         public string id { get; }
-        public ProductType type { get; }
-        public ProductDefinition(string id, ProductType type) { this.id = id; this.type = type; }
+        public ProductDefinition(string id) { this.id = id; }
     }
 
     public class Product
@@ -75,7 +74,7 @@ namespace UnityEngine.Purchasing
         public static ConfigurationBuilder Instance(StandardPurchasingModule module) => new ConfigurationBuilder();
         public ConfigurationBuilder AddProduct(string id, ProductType type, IDs storeIDs = null)
         {
-            store.products.list.Add(new Product(new ProductDefinition(id, type)));
+            store.products.list.Add(new Product(new ProductDefinition(id)));
             return this;
         }
         public T Configure<T>() where T : class => store as T;

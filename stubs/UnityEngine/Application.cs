@@ -26,7 +26,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(message);
-        public static void LogWarning(object message) => Console.Error.WriteLine(message);
         public static void LogError(object message) => Console.Error.WriteLine(message);
         public static void LogException(Exception exception) => Console.Error.WriteLine(exception);
     }
@@ -54,8 +53,7 @@ namespace UnityEngine
                         string[] p = line.Split('\t');
                         if (p.Length != 3) continue;
                         string v = Unescape(p[2]);
-                        values[Unescape(p[1])] = p[0] == "i" ? int.Parse(v, CultureInfo.InvariantCulture)
-                            : p[0] == "f" ? float.Parse(v, CultureInfo.InvariantCulture) : (object)v;
+                        values[Unescape(p[1])] = p[0] == "i" ? int.Parse(v, CultureInfo.InvariantCulture) : (object)v;
                     }
                 return values;
             }
@@ -68,8 +66,8 @@ namespace UnityEngine
             var sb = new StringBuilder();
             foreach (var kv in values)
             {
-                string type = kv.Value is int ? "i" : kv.Value is float ? "f" : "s";
-                string v = kv.Value is float f ? f.ToString("R", CultureInfo.InvariantCulture) : Convert.ToString(kv.Value, CultureInfo.InvariantCulture);
+                string type = kv.Value is int ? "i" : "s";
+                string v = Convert.ToString(kv.Value, CultureInfo.InvariantCulture);
                 sb.Append(type).Append('\t').Append(Escape(kv.Key)).Append('\t').Append(Escape(v)).Append('\n');
             }
             Directory.CreateDirectory(Path.GetDirectoryName(loadedFrom));
@@ -92,14 +90,10 @@ namespace UnityEngine
         static T Get<T>(string key, T defaultValue) => Values.TryGetValue(key, out object v) && v is T t ? t : defaultValue;
 
         public static void SetInt(string key, int value) => Put(key, value);
-        public static void SetFloat(string key, float value) => Put(key, value);
         public static void SetString(string key, string value) => Put(key, value ?? "");
         public static int GetInt(string key, int defaultValue = 0) => Get(key, defaultValue);
-        public static float GetFloat(string key, float defaultValue = 0f) => Get(key, defaultValue);
         public static string GetString(string key, string defaultValue = "") => Get(key, defaultValue);
         public static bool HasKey(string key) => Values.ContainsKey(key);
-        public static void DeleteKey(string key) { if (Values.Remove(key)) Write(); }
-        public static void DeleteAll() { Values.Clear(); Write(); }
         public static void Save() { }
     }
 }

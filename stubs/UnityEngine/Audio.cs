@@ -15,8 +15,8 @@ namespace UnityEngine
     public sealed class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1f, pitch = 1f;
-        public bool mute, loop, playOnAwake = true;
+        public float volume = 1f;
+        public bool loop, playOnAwake = true;
         public int priority = 128;
         bool playing, paused;
         float played;

@@ -8,7 +8,6 @@ namespace UnityEngine
     {
         static readonly List<Camera> all = new List<Camera>();
 
-        public bool orthographic = true;
         public float orthographicSize = 5f;
         public int pixelWidth => 1080;
         public int pixelHeight => 1920;

@@ -12,7 +12,6 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
-        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
         public bool CompareTag(string tag) => gameObject.CompareTag(tag);
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
@@ -73,13 +72,6 @@ namespace UnityEngine
         {
             foreach (Coroutine c in coroutines.ToArray()) if (c.name == methodName) c.Stop();
         }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine c in coroutines.ToArray()) if (c.root == routine) c.Stop();
-        }
-
-        public void StopCoroutine(Coroutine routine) => routine?.Stop();
 
         public void StopAllCoroutines()
         {

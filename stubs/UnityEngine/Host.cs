@@ -206,45 +206,30 @@ namespace UnityHost
 
         internal static void Step(Coroutine co)
         {
-            while (!co.done)
+            if (co.done) return;
+            bool more;
+            try
             {
-                IEnumerator e = co.stack.Peek();
-                bool more;
-                try
-                {
-                    more = e.MoveNext();
-                }
-                catch (Exception ex)
-                {
-                    LogException(ex);
-                    co.Stop();
-                    return;
-                }
-                if (co.done) return;
-                if (!more)
-                {
-                    co.stack.Pop();
-                    if (co.stack.Count > 0) continue;
-                    co.Stop();
-                    foreach (Coroutine parent in coroutines.ToArray()) // a parent waiting on it goes on at once
-                    {
-                        if (!parent.done && parent.wait == co) Step(parent);
-                    }
-                    return;
-                }
-                object y = e.Current;
-                if (y is IEnumerator nested)
-                {
-                    co.stack.Push(nested);
-                    continue;
-                }
-                co.wait = y;
-                co.frame = frame;
-                co.tick = tick;
-                if (y is WaitForSeconds w) co.due = Time.now + w.seconds;
-                else if (y is WaitForSecondsRealtime r) co.due = Time.unscaledNow + r.seconds;
+                more = co.routine.MoveNext();
+            }
+            catch (Exception ex)
+            {
+                LogException(ex);
+                co.Stop();
                 return;
             }
+            if (co.done) return;
+            if (!more)
+            {
+                co.Stop();
+                return;
+            }
+            object y = co.routine.Current;
+            co.wait = y;
+            co.frame = frame;
+            co.tick = tick;
+            if (y is WaitForSeconds w) co.due = Time.now + w.seconds;
+            else if (y is WaitForSecondsRealtime r) co.due = Time.unscaledNow + r.seconds;
         }
 
         // Resumes the coroutines whose wait is over: after each fixed step those on WaitForFixedUpdate, after Update
@@ -262,7 +247,6 @@ namespace UnityHost
                 }
                 bool ready;
                 if (co.wait is WaitForFixedUpdate) ready = fixedStep && co.tick < tick;
-                else if (co.wait is Coroutine child) ready = child.done;
                 else if (fixedStep || co.frame >= frame) ready = false;
                 else if (co.wait is WaitForSeconds) ready = Time.now + 1e-6 >= co.due;
                 else if (co.wait is WaitForSecondsRealtime) ready = Time.unscaledNow + 1e-6 >= co.due;

@@ -10,7 +10,7 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public bool enabled = true;
-        public int sortingLayerID, sortingOrder;
+        public int sortingLayerID;
     }
 
     public sealed class SpriteRenderer : Renderer
@@ -23,11 +23,6 @@ namespace UnityEngine
     {
         public Vector3[] positions = new Vector3[2];
         public Color startColor = Color.white, endColor = Color.white;
-        public int positionCount
-        {
-            get => positions.Length;
-            set => System.Array.Resize(ref positions, value);
-        }
         public void SetPosition(int index, Vector3 position) => positions[index] = position;
     }
 
@@ -36,9 +31,8 @@ namespace UnityEngine
     public sealed class ParticleSystem : Component
     {
         public Color startColor = Color.white;
-        public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
+        public void Play() { }
+        public void Stop() { }
         public void Emit(int count) { }
     }
 

@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.Social and UnityEngine.SocialPlatforms: Social forwards to the active platform; without
-// one, a local default that refuses sign-in.
+// Stand-in for UnityEngine.Social and UnityEngine.SocialPlatforms: Social forwards to the active platform (Play Games,
+// activated by SocialPlatformManager before any Social call).
 using System;
 using UnityEngine.SocialPlatforms;
 
@@ -17,23 +17,13 @@ namespace UnityEngine.SocialPlatforms
         void ShowAchievementsUI();
         void ShowLeaderboardUI();
     }
-
-    public class Local : ISocialPlatform, ILocalUser
-    {
-        public ILocalUser localUser => this;
-        public bool authenticated => false;
-        public void Authenticate(Action<bool> callback) => callback?.Invoke(false);
-        public void ShowAchievementsUI() { }
-        public void ShowLeaderboardUI() { }
-    }
 }
 
 namespace UnityEngine
 {
     public static class Social
     {
-        static ISocialPlatform active;
-        public static ISocialPlatform Active { get => active ??= new Local(); set => active = value; }
+        public static ISocialPlatform Active { get; set; }
         public static ILocalUser localUser => Active.localUser;
         public static void ShowAchievementsUI() => Active.ShowAchievementsUI();
         public static void ShowLeaderboardUI() => Active.ShowLeaderboardUI();

@@ -14,7 +14,6 @@ namespace UnityEngine.Events
     {
         [NonSerialized] List<UnityAction> calls;
         public void AddListener(UnityAction call) => (calls ??= new List<UnityAction>()).Add(call);
-        public void RemoveListener(UnityAction call) => calls?.Remove(call);
         public void RemoveAllListeners() => calls?.Clear();
         public void Invoke() { if (calls != null) foreach (var c in calls.ToArray()) c(); }
     }
@@ -24,8 +23,6 @@ namespace UnityEngine.Events
     {
         [NonSerialized] List<UnityAction<T0>> calls;
         public void AddListener(UnityAction<T0> call) => (calls ??= new List<UnityAction<T0>>()).Add(call);
-        public void RemoveListener(UnityAction<T0> call) => calls?.Remove(call);
-        public void RemoveAllListeners() => calls?.Clear();
         public void Invoke(T0 arg0) { if (calls != null) foreach (var c in calls.ToArray()) c(arg0); }
     }
 }
@@ -35,7 +32,6 @@ namespace UnityEngine
     public sealed class CanvasGroup : Behaviour
     {
         public float alpha = 1f;
-        public bool interactable = true, blocksRaycasts = true;
     }
 
     public sealed class Canvas : Behaviour { }
@@ -67,7 +63,6 @@ namespace UnityEngine.UI
 
     public class Selectable : MonoBehaviour
     {
-        public bool interactable = true;
         public Graphic targetGraphic;
     }
 

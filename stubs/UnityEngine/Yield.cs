@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine's yield instructions and Coroutine; UnityHost.Engine steps the coroutines.
 using System;
 using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -10,20 +9,18 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour owner;
-        internal readonly IEnumerator root;
+        internal readonly IEnumerator routine;
         internal readonly string name;
-        internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-        internal object wait;      // what it waits for: null (next frame), a yield instruction or a Coroutine
+        internal object wait;      // what it waits for: null (next frame) or a yield instruction
         internal double due;       // WaitForSeconds / WaitForSecondsRealtime end
         internal int frame, tick;  // frame and fixed-step tick of the yield
         internal bool done;
 
-        internal Coroutine(MonoBehaviour owner, IEnumerator root, string name)
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine, string name)
         {
             this.owner = owner;
-            this.root = root;
+            this.routine = routine;
             this.name = name;
-            stack.Push(root);
         }
 
         internal void Stop()
