@@ -1,5 +1,5 @@
 // Stand-in for Google Play Games' PlayGamesPlatform and BasicApi configuration: sign-in succeeds, each leaderboard
-// keeps its best score, the UIs print.
+// keeps its best score, each achievement its furthest progress, the UIs print.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -36,6 +36,7 @@ namespace GooglePlayGames
         public static PlayGamesPlatform Instance { get; } = new PlayGamesPlatform();
 
         readonly Dictionary<string, long> best = new Dictionary<string, long>();
+        readonly Dictionary<string, double> achievements = new Dictionary<string, double>();
         public ILocalUser localUser { get; } = new PlayGamesLocalUser();
 
         public static PlayGamesPlatform Activate()
@@ -51,11 +52,17 @@ namespace GooglePlayGames
             callback?.Invoke(true);
         }
 
-        public void ReportProgress(string achievementId, double progress, Action<bool> callback) => callback?.Invoke(true);
+        public void ReportProgress(string achievementId, double progress, Action<bool> callback)
+        {
+            if (!achievements.TryGetValue(achievementId, out double p) || progress > p)
+                achievements[achievementId] = progress;
+            callback?.Invoke(true);
+        }
 
         public void ShowLeaderboardUI() =>
             Debug.Log("Play Games leaderboard:" + (best.Count == 0 ? " no scores" : string.Concat(best.Select(kv => " " + kv.Key + " " + kv.Value))));
 
-        public void ShowAchievementsUI() => Debug.Log("Play Games: achievements shown");
+        public void ShowAchievementsUI() =>
+            Debug.Log("Play Games achievements:" + (achievements.Count == 0 ? " no progress" : string.Concat(achievements.Select(kv => " " + kv.Key + " " + kv.Value))));
     }
 }
