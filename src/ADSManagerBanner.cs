@@ -1,4 +1,3 @@
-using UnityEngine;
 using GoogleMobileAds.Api;
 
 public partial class ADSManager

@@ -49,7 +49,7 @@ public class BGMManager
     public bool UnPauseBGM()
     {
         AudioSource bgm = AudioManager.Instance.bgmSource;
-        if (pausedSource == null || pausedSource != bgm || !PlayerInfo.Instance.myData.isMusicOn)
+        if (pausedSource == null || !PlayerInfo.Instance.myData.isMusicOn)
         {
             return false;
         }

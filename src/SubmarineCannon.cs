@@ -46,7 +46,7 @@ public partial class Submarine
         for (int i = 0; i < data.subCanEquipCount; i++)
         {
             ESUBCANNON type = data.subEquip[i];
-            if (type == ESUBCANNON.NONE_END || !PlayerInfo.Instance.GetSubCannonHave(type))
+            if (!PlayerInfo.Instance.GetSubCannonHave(type))
             {
                 continue;
             }

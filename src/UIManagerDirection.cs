@@ -88,7 +88,6 @@ public partial class UIManager
         AudioManager.Instance.PlaySFX("ui_btn_play");
         TouchBlockOn();
         backButton = null;
-        tutorialsManager.gameObject.SetActive(false);
 
         upgradeDownButtonHomeTrans.DOAnchorPosY(-200, 0.5f).SetEase(Ease.InBack);
         upgradeDownButtonPlayTrans.DOAnchorPosY(-200, 0.5f).SetDelay(0.1f).SetEase(Ease.InBack);
@@ -104,7 +103,6 @@ public partial class UIManager
         mainGameSceneObj.SetActive(true);
         mainGameSceneCanvas.DOKill();
         mainGameSceneCanvas.alpha = 1f;
-        pausedPopup.SetActive(false);
 
         GameManager.Instance.GameStart();
         PlayerInfo.Instance.GameStartCountForRate();
@@ -149,7 +147,6 @@ public partial class UIManager
     //잠긴 장착 슬롯을 누르면 슬롯 해제 팝업
     public void SlotPopupOn()
     {
-        CheckInapp();
         slotUnLockTrans.gameObject.SetActive(true);
         slotUnLockTrans.localScale = Vector3.one * 0.6f;
         slotUnLockTrans.DOScale(1f, 0.3f);

@@ -134,7 +134,7 @@ public partial class UI_AllPlaneGrid
     {
         Image dragImage = UIManager.Instance.dragSlot;
         UI_AllPlaneSelectSlot target = dragImage.GetComponent<UI_AllPlaneDragSlot>().selectSlot;
-        if (type != ESUBCANNON.NONE_END && target != null && target.myCannonType != type)
+        if (type != ESUBCANNON.NONE_END && target != null)
         {
             Equip(type, target.myNum);
             SelectedModeOff();
@@ -149,7 +149,7 @@ public partial class UI_AllPlaneGrid
     {
         foreach (UI_AllPlaneSelectSlot selectSlot in planeSelectSlots)
         {
-            if (type != ESUBCANNON.NONE_END && selectSlot.myCannonType == type)
+            if (selectSlot.myCannonType == type)
                 return selectSlot;
         }
         return null;

@@ -7,7 +7,7 @@ public class UI_TutorialsManager : MonoBehaviour
 {
     [SerializeField]
     private GameObject[] tutorials;
-    private int tutorialNum = 0;
+    private int tutorialNum;
 
     void OnEnable()
     {

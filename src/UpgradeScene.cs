@@ -58,10 +58,7 @@ public class UpgradeScene : MonoBehaviour
         haveObj.SetActive(isHave);
         buyButtonObj.SetActive(!isHave);
 
-        if (uiSubmarine)
-        {
-            uiSubmarine.RefreshSubCannon();
-        }
+        uiSubmarine.RefreshSubCannon();
     }
 
     //구매 버튼: 코인이 buyPrice 이상일 때만
@@ -69,7 +66,7 @@ public class UpgradeScene : MonoBehaviour
     {
         PlayerInfo info = PlayerInfo.Instance;
         int price = info.GetCannonData(selectedSubCannon).buyPrice;
-        if (info.GetSubCannonHave(selectedSubCannon) || info.myData.myCoin < price)
+        if (info.myData.myCoin < price)
         {
             AudioManager.PlayButtonClick();
             return;
