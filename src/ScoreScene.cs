@@ -54,8 +54,8 @@ public class ScoreScene : MonoBehaviour
         bestScoreText.text = PlayerInfo.Instance.myData.bestScore + "M";
         thisRoundGetCoinText.text = getCoin.ToString();
 
-        // 광고를 보면 이번 판 코인만큼 (최소 10)
-        showADSGetCoin = Mathf.Max(getCoin, 10);
+        // 광고를 보면 이번 판 코인만큼
+        showADSGetCoin = getCoin;
         getCoinAdsText.text = showADSGetCoin.ToString();
         getCoinAdsBalloonText.text = "+" + showADSGetCoin;
 

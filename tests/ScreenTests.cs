@@ -265,13 +265,15 @@ public class ScreenTests
         using (Game game = new Game())
         {
             Play(game, ToUpgrade);
-            Play(game, Round);
+            Play(game, KillRound);
             Assert.Equal("Score", game.Shown("screens"));
-            Assert.Equal("10", game.Shown("ad coins text"));
+            string round = game.Shown("round coins text");
+            Assert.NotEqual("0", round);
+            Assert.Equal(round, game.Shown("ad coins text"));
             Play(game, "tap ScoreAdCoin");
-            Assert.Equal("0", game.Shown("coins"));
+            Assert.Equal(round, game.Shown("coins"));
             Play(game, "wait 1.5");
-            Assert.Equal("10", game.Shown("coins"));
+            Assert.Equal((2 * int.Parse(round)).ToString(), game.Shown("coins"));
             Assert.False(Active("ScoreAdCoin"));
             Assert.True(Active("ScoreAdCoinDone"));
             Play(game, "tap ScoreRetry", "wait 1.5");
@@ -399,7 +401,7 @@ public class ScreenRuleTests
             Assert.Equal((2 * round).ToString(), game.Shown("round coins text"));
             Assert.Equal((2 * round).ToString(), game.Shown("coins"));
             Play(game, "tap ScoreAdCoin", "wait 1.5");
-            Assert.Equal((2 * round + Math.Max(2 * round, 10)).ToString(), game.Shown("coins"));
+            Assert.Equal((4 * round).ToString(), game.Shown("coins"));
         }
     }
 
@@ -412,7 +414,7 @@ public class ScreenRuleTests
             Play(game, ScreenTests.ToUpgrade);
             Play(game, ScreenTests.Round);
             Play(game, "tap ScoreAdCoin", "wait 1.5");
-            Assert.Equal("10", game.Shown("coins"));
+            Assert.True(ScreenTests.Active("ScoreAdCoinDone"));
             Assert.False(AudioManager.Instance.bgmSource.isPlaying);
         }
     }
