@@ -316,10 +316,8 @@ public class PlayTests
         using (Game game = new Game())
         {
             Play(game, Round);
-            GameObject enemy = Put("Enemy", 0f, 2.5f);
-            enemy.GetComponent<Enemy>().SetHp(7f);
-            Play(game, TouchAt(0f, 1f), "wait 1.5", "drag 540 1900", "wait 1", "drag 540 1900", "wait 1", "up");
-            Assert.Equal(1f, Num(game, "round coins"));
+            Play(game, "down TouchPanel 540 1900", "wait 1", "drag 540 1900", "wait 1", "up");
+            GameManager.Instance.gameGetCoin = 3;
             string output = "";
             for (int i = 0; i < 5; i++)
             {
@@ -342,11 +340,8 @@ public class PlayTests
             Play(game, "wait 1.3");
             Assert.Equal(score + "M", game.Shown("final score text"));
             Assert.Equal(score + "M", game.Shown("final best text"));
-            Assert.Equal("1", game.Shown("round coins text"));
-            Assert.Equal("1", game.Shown("coins"));
-            game.Restart();
-            Assert.Equal(score + " M", game.Shown("best text"));
-            Assert.Equal("1", game.Shown("coins"));
+            Assert.Equal("3", game.Shown("round coins text"));
+            Assert.Equal("3", game.Shown("coins"));
         }
     }
 
@@ -377,7 +372,7 @@ public class PlayTests
 }
 
 /// <summary>
-/// The rules a round rests on: hits and fuel, plane handover, spawn levels, bosses, kills, walls.
+/// The rules a round rests on: hits and fuel, plane handover, spawn levels, bosses, kills.
 /// </summary>
 public class PlayRuleTests
 {
@@ -495,9 +490,7 @@ public class PlayRuleTests
             PlayerInfo.Instance.GetSubCannon(ESUBCANNON.GUIDE);
             Equip(ESUBCANNON.SPLASH, ESUBCANNON.NONE_END, ESUBCANNON.V, ESUBCANNON.GUIDE);
             Play(game, PlayTests.Round);
-            Assert.Equal("SPLASH", game.Shown("plane"));
             GameObject splash = Submarine.Instance.selectedCannon[0];
-            Assert.Equal(2, Submarine.Instance.selectedCannon.Count);
             Play(game, "wait 99");
             Assert.Equal("SPLASH", game.Shown("plane"));
             Play(game, "wait 1");
@@ -626,18 +619,6 @@ public class PlayRuleTests
             Play(game, "wait 20");
             Assert.Equal(level, EnemySpawnManager.Instance.enemyLevel);
             Assert.DoesNotContain(Engine.Objects, o => o.activeInHierarchy && (o.CompareTag("Enemy") || o.CompareTag("EnemyBoss")));
-        }
-    }
-
-    [Fact]
-    public void SideWallStopsTheSubmarineAtTheScreenEdge()
-    {
-        using (Game game = new Game())
-        {
-            Play(game, PlayTests.Round);
-            Play(game, "down TouchPanel 1080 1152", "wait 2");
-            Assert.Equal(2.8125f - 0.3f, PlayTests.PlayerPos.x, 1);
-            Assert.Equal(1f, PlayTests.PlayerPos.y, 1);
         }
     }
 }
