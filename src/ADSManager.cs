@@ -38,7 +38,8 @@ public partial class ADSManager : MonoBehaviour
     private bool isRewardRespawn = false;
     private bool isSeeVideoToTheEnd = false;        // video를 끝까지 시청해서 상을 주려면 필요!
     private REWAREDTYPE rewardVideoType;
-    private string uniqueUserId = SystemInfo.deviceUniqueIdentifier;    // Android, iOS 모두 지원
+    private string uniqueUserId;    // Android, iOS 모두 지원 (Start에서 읽음)
+    private string superSonicAppKey;
 
     private int interstitialCount = 3;
     #region video reward & pasue bgm
@@ -83,7 +84,13 @@ public partial class ADSManager : MonoBehaviour
         SupersonicEvents.onVideoEndEvent += VideoEndEvent;
 
         // init rewarded video
-        Supersonic.Agent.initRewardedVideo(ADSManager.SuperSonicAndroid, uniqueUserId);
+        uniqueUserId = SystemInfo.deviceUniqueIdentifier;
+#if UNITY_ANDROID
+        superSonicAppKey = SuperSonicAndroid;
+#else
+        superSonicAppKey = SuperSonicIOS;
+#endif
+        Supersonic.Agent.initRewardedVideo(superSonicAppKey, uniqueUserId);
         #endregion
 
         LineBannerCreate();
@@ -122,17 +129,17 @@ public partial class ADSManager : MonoBehaviour
     {
         Debug.Log("Call rewardVideo");
 
+        prevBGMvolume = BGMManager.Instance.masterVolume;
+        BGMManager.Instance.masterVolume = 0f;
         if (Supersonic.Agent.isRewardedVideoAvailable())
         {
-            prevBGMvolume = BGMManager.Instance.masterVolume;
-            BGMManager.Instance.masterVolume = 0f;
             // 비디오가 준비 완료! 영상 보여주기
             Supersonic.Agent.showRewardedVideo();
         }
         else
         {
             // 준비가 안되서 다시 init 하고 영상보여주기
-            Supersonic.Agent.initRewardedVideo(ADSManager.SuperSonicAndroid, uniqueUserId);
+            Supersonic.Agent.initRewardedVideo(superSonicAppKey, uniqueUserId);
             Supersonic.Agent.showRewardedVideo();
         }
     }
@@ -143,14 +150,20 @@ public partial class ADSManager : MonoBehaviour
     private void RewardedVideoAdRewardedEvent(SupersonicPlacement placement)
     {
         Debug.Log("ready reward");
+        isSeeVideoToTheEnd = true;
     }
 
     private void RewardedVideoAdClosedEvent()
     {
         Debug.Log("video close");
-        Debug.Log("onReward call");
         BGMManager.Instance.masterVolume = prevBGMvolume;
-        UIManager.Instance.ShowCoinADSuccess();
+        // 끝까지 본 영상만 보상
+        if (isSeeVideoToTheEnd)
+        {
+            isSeeVideoToTheEnd = false;
+            Debug.Log("onReward call");
+            UIManager.Instance.ShowCoinADSuccess();
+        }
     }
 
     private void RewardedVideoInitSuccessEvent()

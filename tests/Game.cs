@@ -55,6 +55,7 @@ public sealed class Game : IDisposable
     public void Dispose()
     {
         UnityHost.Billing.Paid = false;
+        UnityHost.RewardedVideo.ClosedEarly = false;
         UnityHost.Engine.Reset();
         try
         {

@@ -275,6 +275,12 @@ public class ScreenTests
             string round = game.Shown("round coins text");
             Assert.NotEqual("0", round);
             Assert.Equal(round, game.Shown("ad coins text"));
+            // A video closed before its end pays nothing and leaves the offer up.
+            UnityHost.RewardedVideo.ClosedEarly = true;
+            Play(game, "tap ScoreAdCoin", "wait 1.5");
+            UnityHost.RewardedVideo.ClosedEarly = false;
+            Assert.Equal(round, game.Shown("coins"));
+            Assert.True(Active("ScoreAdCoin"));
             Play(game, "tap ScoreAdCoin");
             Assert.Equal(round, game.Shown("coins"));
             Play(game, "wait 1.5");

@@ -1,5 +1,6 @@
 // Stand-in for the Supersonic (ironSource) ads SDK: rewarded videos that are always available once initialised and,
-// when shown, are watched to the end (opened, started, ended, rewarded, closed).
+// when shown, are watched to the end (opened, started, ended, rewarded, closed), or, when a test sets
+// UnityHost.RewardedVideo.ClosedEarly, closed before their end (no rewarded event).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -28,8 +29,9 @@ public class Supersonic
             Debug.Log("Supersonic: no rewarded video to show");
             return;
         }
-        Debug.Log("Supersonic: rewarded video shown and watched to the end");
-        SupersonicEvents.RaiseWatched(new SupersonicPlacement());
+        bool closedEarly = UnityHost.RewardedVideo.ClosedEarly;
+        Debug.Log("Supersonic: rewarded video shown and " + (closedEarly ? "closed before its end" : "watched to the end"));
+        SupersonicEvents.RaiseWatched(closedEarly ? null : new SupersonicPlacement());
     }
 }
 
@@ -63,7 +65,8 @@ public static class SupersonicEvents
         foreach (Action h in Live(onRewardedVideoAdOpenedEvent)) h();
         foreach (Action h in Live(onVideoStartEvent)) h();
         foreach (Action h in Live(onVideoEndEvent)) h();
-        foreach (Action<SupersonicPlacement> h in Live(onRewardedVideoAdRewardedEvent)) h(placement);
+        if (placement != null)
+            foreach (Action<SupersonicPlacement> h in Live(onRewardedVideoAdRewardedEvent)) h(placement);
         foreach (Action h in Live(onRewardedVideoAdClosedEvent)) h();
     }
 }
@@ -77,4 +80,13 @@ public class SupersonicError
     readonly string description;
     public int getCode() => code;
     public string getDescription() => description;
+}
+
+namespace UnityHost
+{
+    // The user closing a rewarded video before its end: false unless a test sets it.
+    public static class RewardedVideo
+    {
+        public static bool ClosedEarly;
+    }
 }
