@@ -32,6 +32,18 @@ public class BossSkillRadialShapeRotate : BossSkill
         intervalTime = 5f;
     }
 
+    protected override void BossSkillStartBefore()
+    {
+        // A volley cut off when the boss was deactivated never cleared the flag.
+        coolTimeStop = false;
+    }
+
+    protected override void BossSkillStopBefore()
+    {
+        // The running volley stops with the skill.
+        StopAllCoroutines();
+    }
+
     protected override IEnumerator SkillCoroutine()
     {
         while (true)

@@ -214,7 +214,8 @@ public class EnemySpawnManager : MonoBehaviour
     {
         overlapCheck.Clear();
 
-        int spawnCount = 0;
+        // WORM, SCALE and SHOOT come one at a time.
+        int spawnCount = 1;
         // 1. 일반 적 -> 1~4마리
         if (enemyType == EENEMYTYPE.NORMAL)
         {

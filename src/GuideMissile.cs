@@ -54,6 +54,7 @@ public class GuideMissile : Projectile
                 {
                     this.target = null;
                     myCollider.radius = startRadius;
+                    trigger.enabled = true;
                 }
                 else
                 {
@@ -62,7 +63,8 @@ public class GuideMissile : Projectile
                     // snapping to the target.
                     dir = Vector3.Lerp(transform.right, dir, Time.deltaTime * 4);
                     transform.right = dir;
-                    moveDir = dir;
+                    // Only the heading: the speed stays moveSpeedPerSec however far the target is.
+                    moveDir = dir.normalized;
                 }
             }
 

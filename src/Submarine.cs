@@ -408,6 +408,8 @@ public partial class Submarine : MonoBehaviour
             selectedCannon[selectSubNum].SetActive(true);
             currentSubCannon = selectedCannonType[selectSubNum];
             result = true;
+            // The blink restores this colour; a hit sets it again after this call.
+            prevColor = UIManager.Instance.fuelParticleSystem.startColor;
             StartCoroutine(BlinkSpriteRenderer());
         }
         // The list is refreshed because the set of active cannons has just changed.

@@ -510,6 +510,8 @@ public class PlayRuleTests
             Play(game, "wait 4.5");
             Assert.True(splash == null);
             Assert.Equal(0, PlayTests.Count<Projectile>());
+            // The handover's blink, with no hit before it, leaves the fuel particles green.
+            Assert.Equal(myColor.GetColor(0, 255, 137), UIManager.Instance.fuelParticleSystem.startColor);
             // With no shot fired the enemies come through: hits aside, only the drain empties the last tank.
             Submarine.Instance.isInvincible = true;
             Play(game, "wait 95");
@@ -552,6 +554,30 @@ public class PlayRuleTests
                 Play(game, "wait 1");
             }
             Assert.True(Submarine.Instance.isDie);
+        }
+    }
+
+    [Fact]
+    public void AGuideMissileLockedOnAnEnemyFliesAtItsOwnSpeed()
+    {
+        using (Game game = new Game())
+        {
+            PlayerInfo.Instance.GetSubCannon(ESUBCANNON.GUIDE);
+            Equip(ESUBCANNON.GUIDE);
+            Play(game, PlayTests.Round);
+            PlayTests.Put("Enemy", 0f, 3.5f).GetComponent<Enemy>().SetHp(1000f);
+            Play(game, "down TouchPanel 541 1152");
+            GuideMissile locked = null;
+            for (int i = 0; i < 120 && locked == null; i++)
+            {
+                Play(game, "wait 0.017");
+                locked = Engine.Objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<GuideMissile>())
+                    .FirstOrDefault(m => m != null && m.target != null && (m.target.position - m.transform.position).magnitude > 2f);
+            }
+            Assert.NotNull(locked);
+            Play(game, "wait 0.04");
+            Assert.NotNull(locked.target);
+            Assert.Equal(locked.moveSpeedPerSec, locked.rigidbody2D.velocity.magnitude, 2);
         }
     }
 
@@ -602,6 +628,51 @@ public class PlayRuleTests
                 }
             }
             Assert.True(follows > 0);
+        }
+    }
+
+    [Fact]
+    public void WormsComeHighUpFromLevelFiveScalersAndShootersAboveTwenty()
+    {
+        using (Game game = new Game())
+        {
+            Play(game, PlayTests.Round);
+            Submarine.Instance.isInvincible = true;
+            Submarine.Instance.transform.position = new Vector3(0f, 300f, 0f);
+            Play(game, "wait 0.5");
+            EnemySpawnManager spawner = EnemySpawnManager.Instance;
+            Assert.True(spawner.myHeightRatio > 0.5f);
+            Func<EENEMYTYPE, int> count = type => Engine.Objects.Count(o => o.activeInHierarchy && o.GetComponent<Enemy>() != null && o.GetComponent<Enemy>().myEnemyType == type);
+            spawner.enemyLevel = 5;
+            Play(game, "wait 2");
+            Assert.Equal(1, count(EENEMYTYPE.WORM));
+            spawner.enemyLevel = 21;
+            Play(game, "wait 2");
+            Assert.Equal(1, count(EENEMYTYPE.SCALE));
+            Assert.Equal(1, count(EENEMYTYPE.SHOOT));
+        }
+    }
+
+    [Fact]
+    public void ARadialBossKilledMidVolleyFiresAgainWhenReused()
+    {
+        using (Game game = new Game())
+        {
+            Play(game, PlayTests.Round);
+            Submarine.Instance.isInvincible = true;
+            Func<int> shots = () => Engine.Objects.Count(o => o.activeInHierarchy && o.CompareTag("EnemyProjectile"));
+            GameObject boss = PlayTests.Put("BossRadial01", 0f, 4f);
+            boss.GetComponent<EnemyHealth>().SetHp(1000f);
+            Play(game, "wait 5.5");
+            Assert.True(shots() > 0);
+            boss.GetComponent<EnemyHealth>().HitMe(1000f);
+            Play(game, "wait 8");
+            Assert.False(boss.activeSelf);
+            Assert.Equal(0, shots());
+            Assert.Same(boss, PlayTests.Put("BossRadial01", 0f, PlayTests.CameraY + 4f));
+            boss.GetComponent<EnemyHealth>().SetHp(1000f);
+            Play(game, "wait 5.5");
+            Assert.True(shots() > 0);
         }
     }
 
