@@ -6,8 +6,9 @@ public class AutoInActive : MonoBehaviour
 
     void OnEnable()
     {
-        // Invoke uses scaled time; deactivating cancels nothing already pending, and re-enabling
-        // schedules again.
+        // Invoke uses scaled time; deactivating cancels nothing already pending, so re-enabling
+        // cancels it before it schedules again.
+        CancelInvoke("Inactive");
         Invoke("Inactive", duration);
     }
 

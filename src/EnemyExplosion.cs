@@ -33,6 +33,8 @@ public class EnemyExplosion : MonoBehaviour
     void OnDisable()
     {
         DOTween.Kill(this);
+        // The colour tween would otherwise finish on the reused object and explode it early.
+        spriteRenderer.DOKill();
     }
     public void Fire()
     {

@@ -20,7 +20,8 @@ public class Projectile : MonoBehaviour
     protected Vector3 moveDir = Vector3.zero;
 
     /// <summary>
-    /// When set, the prefab's own sprite tint is kept instead of being forced to white on reuse.
+    /// When set, the prefab's own sprite tint is kept (at full alpha) instead of being forced to
+    /// white on reuse.
     /// </summary>
     public bool spriteColorInit = false;
 
@@ -48,6 +49,13 @@ public class Projectile : MonoBehaviour
         if (spriteColorInit == false)
         {
             spriteRenderer.color = Color.white;
+        }
+        else
+        {
+            // The timer's fade left alpha at 0.
+            Color temp = spriteRenderer.color;
+            temp.a = 1;
+            spriteRenderer.color = temp;
         }
 
         // A lifetime timer left over from the previous use would otherwise cut the reused shot
@@ -105,6 +113,8 @@ public class Projectile : MonoBehaviour
         {
             CancelInvoke("DisableBeforeDirection");
         }
+        // A fade still running would deactivate the shot after its reuse.
+        spriteRenderer.DOKill();
     }
 
     protected virtual void OnTriggerEnter2D(Collider2D col)

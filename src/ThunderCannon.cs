@@ -47,6 +47,11 @@ public class ThunderCannon : Cannon
             {
                 enemyHealthSet.Add(enemyHealth, 0f);
             }
+            else
+            {
+                // Time left from an earlier stay would strike again right after this entry strike.
+                enemyHealthSet[enemyHealth] = 0f;
+            }
         }
     }
 

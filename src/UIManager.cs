@@ -410,12 +410,13 @@ public partial class UIManager : MonoBehaviour
     //FuelGauge를 셋팅해줌. 1이 100% 0이 0%
     public void SetFuelGaugeFillAmount(float ratio)
     {
-        // A full gauge stops any running blink, hides the warning and returns the gauge and its
-        // particles to green, so a refill mid-warning leaves no red behind.
+        // A full gauge stops any running blink and its colour tween, hides the warning and returns
+        // the gauge and its particles to green, so a refill mid-warning leaves no red behind.
         if (ratio == 1)
         {
             ParticleSystem comp = fuelGaugeTopImage.GetComponentInChildren<ParticleSystem>();
             StopCoroutine("BlinkFuelGauge");
+            fuelGaugeTopImage.DOKill();
             warningObj.SetActive(false);
             fuelGaugeTopImage.color = myColor.GetColor(0, 255, 137);
             comp.startColor = myColor.GetColor(0, 255, 137);
