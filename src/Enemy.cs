@@ -86,17 +86,17 @@ public class Enemy : MonoBehaviour
         yield return null;
 
         var wait = new WaitForSeconds(0.3f);
-        var cashCamera = Camera.main;
+        var cachedCamera = Camera.main;
 
         while (true)
         {
             // Tests a point 1.5 units below the enemy, so movement starts a little before the
             // enemy itself comes into view.
-            Vector2 worldToScreenPos = cashCamera.WorldToScreenPoint(transform.position + new Vector3(0, -1.5f, 0));
+            Vector2 worldToScreenPos = cachedCamera.WorldToScreenPoint(transform.position + new Vector3(0, -1.5f, 0));
 
             // Above the top of the screen it checks again every 0.3 seconds; movement starts once,
             // then the coroutine ends.
-            if (worldToScreenPos.y > cashCamera.pixelHeight)
+            if (worldToScreenPos.y > cachedCamera.pixelHeight)
             {
                 yield return wait;
             }

@@ -137,10 +137,10 @@ public class FlameMissile : Projectile
     {
         if (blockCollisionParticleSrc != null)
         {
-            var polaidParticle = Instantiate(blockCollisionParticleSrc, pos, Quaternion.identity);
-            if (polaidParticle != null)
+            var particle = Instantiate(blockCollisionParticleSrc, pos, Quaternion.identity);
+            if (particle != null)
             {
-                polaidParticle.transform.right = transform.up;
+                particle.transform.right = transform.up;
             }
         }
     }

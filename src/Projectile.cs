@@ -144,10 +144,10 @@ public class Projectile : MonoBehaviour
         AudioManager.Instance.PlaySFX("enemy_hit");
         if (blockCollisionParticleSrc != null)
         {
-            var polaidParticle = Instantiate(blockCollisionParticleSrc, transform.position, Quaternion.identity);
-            if (polaidParticle != null)
+            var particle = Instantiate(blockCollisionParticleSrc, transform.position, Quaternion.identity);
+            if (particle != null)
             {
-                polaidParticle.transform.right = this.transform.up;
+                particle.transform.right = this.transform.up;
             }
         }
     }
@@ -162,12 +162,12 @@ public class Projectile : MonoBehaviour
         // The first check waits 0.2s so a shot spawned near the edge is not removed at once.
         WaitForSeconds wait = new WaitForSeconds(0.2f);
         yield return wait;
-        Camera temp = Camera.main;
+        Camera camera = Camera.main;
         while (true)
         {
-            var temPoint = temp.WorldToScreenPoint(transform.position);
+            var screenPoint = camera.WorldToScreenPoint(transform.position);
             // Disabled once more than 100 pixels outside the camera view on any side.
-            if (temPoint.x < -100 || temPoint.y < -100 || temPoint.x > temp.pixelWidth + 100 || temPoint.y > temp.pixelHeight + 100)
+            if (screenPoint.x < -100 || screenPoint.y < -100 || screenPoint.x > camera.pixelWidth + 100 || screenPoint.y > camera.pixelHeight + 100)
             {
                 Disable();
                 yield break;

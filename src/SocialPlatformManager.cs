@@ -102,19 +102,19 @@ public class SocialPlatformManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Multiplies the score by 10 to the power of demical, e.g. score 123 with demical 2 is
+    /// Multiplies the score by 10 to the power of decimals, e.g. score 123 with decimals 2 is
     /// reported as 12300; the multiplication is done in int before widening to long.
     /// </summary>
-    public void LeaderBoardReport(int score, int demical = 0)
+    public void LeaderBoardReport(int score, int decimals = 0)
     {
         int power = 1;
-        for(int i = 0; i < demical; i++)
+        for(int i = 0; i < decimals; i++)
         {
             power *= 10;
         }
 
         Debug.Log("LeaderBoard Report Score: " + score);
-        // Only the global high score board is reported; scores are sent unchanged when demical is
+        // Only the global high score board is reported; scores are sent unchanged when decimals is
         // 0.
         ReportLeaderBoardScore(HIGH_SCORE_LEADER_BOARD, score * power);
     }

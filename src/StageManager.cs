@@ -95,18 +95,18 @@ public class StageManager : MonoBehaviour
             // frame.
             if (prevCameraPos != cameraPos && cameraPos.y > prevCameraPos.y && cameraPos.y > targetPosY - 5.0f)
             {
-                float dirZ = 0.0f;
-                float dirX = 0.0f;
+                float angleX = 0.0f;
+                float angleY = 0.0f;
 
                 if (Random.Range(0, 2) == 0)
-                    dirZ = 180.0f;
+                    angleX = 180.0f;
 
                 if (Random.Range(0, 2) == 0)
-                    dirX = 180.0f;
+                    angleY = 180.0f;
 
                 // Each axis flips 180 degrees independently with a 50% chance, giving four
                 // orientations.
-                Quaternion randomRot = Quaternion.Euler(dirZ, dirX, 0.0f);
+                Quaternion randomRot = Quaternion.Euler(angleX, angleY, 0.0f);
 
                 GameObject temp = null;
                 switch (nextMapType)

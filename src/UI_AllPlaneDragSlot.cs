@@ -29,10 +29,10 @@ public class UI_AllPlaneDragSlot : MonoBehaviour
         if (colList.Contains(col))
         {
             colList.Remove(col);
-            UI_AllPlaneSelectSlot aSsps = col.GetComponent<UI_AllPlaneSelectSlot>();
+            UI_AllPlaneSelectSlot slot = col.GetComponent<UI_AllPlaneSelectSlot>();
             // A slot that is left is reset to its normal colour so no stale highlight remains.
-            aSsps.SlotSelectOffTrigger();
-            selectSlotList.Remove(aSsps);
+            slot.SlotSelectOffTrigger();
+            selectSlotList.Remove(slot);
             
         }
     }
@@ -43,9 +43,9 @@ public class UI_AllPlaneDragSlot : MonoBehaviour
         float distance = 1000000000;
         if (selectSlotList.Count > 0)
         {
-            foreach (var VARIABLE in selectSlotList)
+            foreach (var slot in selectSlotList)
             {
-                Vector3 distanceV = transform.position - VARIABLE.transform.position;
+                Vector3 distanceV = transform.position - slot.transform.position;
                 // Squared distances are compared, which gives the same order without a square
                 // root.
                 if (distanceV.sqrMagnitude < distance)
@@ -53,13 +53,13 @@ public class UI_AllPlaneDragSlot : MonoBehaviour
                     distance = distanceV.sqrMagnitude;
                     if(selectSlot!=null)
                         selectSlot.SlotSelectOffTrigger();
-                    selectSlot = VARIABLE;
+                    selectSlot = slot;
 
                     selectSlot.SlotSelectOnTrigger();
                 }
                 else
                 {
-                    VARIABLE.SlotSelectOffTrigger();
+                    slot.SlotSelectOffTrigger();
                 }
             }
         }

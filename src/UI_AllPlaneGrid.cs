@@ -38,9 +38,9 @@ public partial class UI_AllPlaneGrid : MonoBehaviour
     public void SelectedModeOff()
     {
         AudioManager.PlayButtonClick();
-        foreach (UI_AllPlaneSlot VARIABLE in slotList)
+        foreach (UI_AllPlaneSlot slot in slotList)
         {
-            VARIABLE.SelectedModeOff(true);
+            slot.SelectedModeOff(true);
         }
         foreach (UI_AllPlaneSelectSlot selectSlot in planeSelectSlots)
         {
@@ -54,7 +54,7 @@ public partial class UI_AllPlaneGrid : MonoBehaviour
 
         SlotRefresh();
     }
-    private void acd()
+    private void SelectedSlotModeOn()
     {
         SelectedModeOn(planeSelectSlots[selectedSlotNum].myNum);
     }

@@ -86,15 +86,15 @@ public class UI_SubCannonSelecter : MonoBehaviour
     /// </summary>
     public void CheckOverlap(params ESUBCANNON[] cannonType)
     {
-        foreach (UI_SubCannonSlotSelecter VARIABLE in mySlotSelecters)
+        foreach (UI_SubCannonSlotSelecter slotSelecter in mySlotSelecters)
         {
-            if (VARIABLE.subcannonType == cannonType[0]|| VARIABLE.subcannonType ==cannonType[1] || VARIABLE.subcannonType == cannonType[2])
+            if (slotSelecter.subcannonType == cannonType[0]|| slotSelecter.subcannonType ==cannonType[1] || slotSelecter.subcannonType == cannonType[2])
             {
-                VARIABLE.SetSelected();
+                slotSelecter.SetSelected();
             }
             else
             {
-                VARIABLE.SetUnSelected();
+                slotSelecter.SetUnSelected();
             }
         }
     }
