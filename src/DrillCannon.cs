@@ -55,7 +55,7 @@ public class DrillCannon : Cannon
     {
         if (blockCollisionParticleSrc != null)
         {
-            var go = Instantiate(blockCollisionParticleSrc, pos, Quaternion.identity) as GameObject;
+            var go = Instantiate(blockCollisionParticleSrc, pos, Quaternion.identity);
             if (go != null)
             {
                 go.transform.right = transform.up;

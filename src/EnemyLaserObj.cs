@@ -53,7 +53,7 @@ public class EnemyLaserObj : MonoBehaviour
         var oriColor = spriteRenderer.color;
         oriColor.a = 0f;
 
-        DG.Tweening.ShortcutExtensions43.DOColor(spriteRenderer, oriColor, 0.5f)
+        spriteRenderer.DOColor(oriColor, 0.5f)
             .OnComplete(() => {
                  // Disabled only when the fade ends; OnDisable kills the pending scale tween.
                  gameObject.SetActive(false);

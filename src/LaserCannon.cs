@@ -116,7 +116,7 @@ public class LaserCannon : Cannon
     {
         if (blockCollisionParticleSrc != null)
         {
-            var go = Instantiate(blockCollisionParticleSrc, pos, Quaternion.identity) as GameObject;
+            var go = Instantiate(blockCollisionParticleSrc, pos, Quaternion.identity);
             if(go != null)
             {
                 // Orients the hit particle along the beam's up axis.

@@ -77,7 +77,7 @@ public class ScoreScene : MonoBehaviour
             float ratio = totalTime / duration;
 
             // Counts up from 0 over 1.3s; at 0.65s a score of 1000 shows 500M.
-            int directionScore = (int)Mathf.Lerp(startScore, (float)targetScore, ratio);
+            int directionScore = (int)Mathf.Lerp(startScore, targetScore, ratio);
 
             scoreText.text = directionScore.ToString() + "M";
 

@@ -59,7 +59,7 @@ public class ThunderCannon : Cannon
     {
         if (blockCollisionParticleSrc != null)
         {
-            var go = Instantiate(blockCollisionParticleSrc, pos, Quaternion.identity) as GameObject;
+            var go = Instantiate(blockCollisionParticleSrc, pos, Quaternion.identity);
             if (go != null)
             {
                 go.transform.right = transform.up;

@@ -41,7 +41,7 @@ public class TouchBoost : MonoBehaviour, IPointerDownHandler,  IDragHandler, IPo
         // depth.
         screenToWorldPosition.z = 0;
 
-        ControlDirNormalize = (Vector2)(screenToWorldPosition - player.transform.position).normalized;
+        ControlDirNormalize = (screenToWorldPosition - player.transform.position).normalized;
 
         player.FireStart();
     }
@@ -51,7 +51,7 @@ public class TouchBoost : MonoBehaviour, IPointerDownHandler,  IDragHandler, IPo
         if (eventData.pointerId != pointerId)
             return;
         Vector2 pointerPosition = eventData.position;
-        // Z is not zeroed here, but the cast to Vector2 in FixedUpdate drops it anyway.
+        // Z is not zeroed here, but the conversion to Vector2 in FixedUpdate drops it anyway.
         screenToWorldPosition = mainCamera.ScreenToWorldPoint(pointerPosition);
     }
 
@@ -88,7 +88,7 @@ public class TouchBoost : MonoBehaviour, IPointerDownHandler,  IDragHandler, IPo
         if (pointerId == -99)
             return;
 
-        ControlDirNormalize = (Vector2)(screenToWorldPosition - player.transform.position).normalized;
+        ControlDirNormalize = (screenToWorldPosition - player.transform.position).normalized;
 
         // Force is applied in FixedUpdate rather than in the drag events, so the push stays steady
         // even when the finger is not moving.
