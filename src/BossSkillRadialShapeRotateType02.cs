@@ -22,7 +22,6 @@ public class BossSkillRadialShapeRotateType02 : BossSkillRadialShapeRotate
         coolTimeStop = true;
 
         WaitForSeconds wait = new WaitForSeconds(0.2f);
-        WaitForSeconds fireIntervalWait = new WaitForSeconds(fireIntervalTime);
 
         int count = 0;
         int maxCount = 50;

@@ -21,7 +21,6 @@ public class BossSkillRadialShapeRotateType03 : BossSkillRadialShapeRotate
         coolTimeStop = true;
 
         WaitForSeconds wait = new WaitForSeconds(0.2f);
-        WaitForSeconds fireIntervalWait = new WaitForSeconds(fireIntervalTime);
 
         int count = 0;
         int maxCount = 50;

@@ -285,11 +285,10 @@ public class EnemySpawnManager : MonoBehaviour
             overlapCheck.Add(xRand);
 
             // 여기서 스폰하는 위치 설정
-            EENEMYTYPE enemyTypeValue = enemyType;
             float yValue = Random.Range(-offsetY, offsetY);
             Vector3 spawnPos = new Vector3(posX[xRand] + Random.Range(-0.25f, 0.25f), yValue + y, 0f);
             GameObject enemyInstance = null;
-            SpawnEnemy(enemyTypeValue, spawnPos, Quaternion.identity, out enemyInstance);
+            SpawnEnemy(enemyType, spawnPos, Quaternion.identity, out enemyInstance);
             if (enemyInstance != null)
             {
                 Enemy enemyScript = enemyInstance.GetComponent<Enemy>();

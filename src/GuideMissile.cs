@@ -42,23 +42,20 @@ public class GuideMissile : Projectile
 
     protected override IEnumerator Move()
     {
-        // This local is not used; the steering below reads the field this.target.
-        Transform target = Submarine.Instance.transform;
-
         WaitForFixedUpdate wait = new WaitForFixedUpdate();
         while (true)
         {
-            if (this.target != null)
+            if (target != null)
             {
-                if (this.target.gameObject.activeSelf == false)
+                if (target.gameObject.activeSelf == false)
                 {
-                    this.target = null;
+                    target = null;
                     myCollider.radius = startRadius;
                     trigger.enabled = true;
                 }
                 else
                 {
-                    Vector3 dir = (this.target.position - transform.position);
+                    Vector3 dir = (target.position - transform.position);
                     // Turns only part of the way each step, so the missile curves instead of
                     // snapping to the target.
                     dir = Vector3.Lerp(transform.right, dir, Time.deltaTime * 4);

@@ -97,8 +97,7 @@ public class SocialPlatformManager : MonoBehaviour
 
     public void ScoreReport()
     {
-        int calcValue = GameManager.Instance.score;
-        LeaderBoardReport(calcValue);
+        LeaderBoardReport(GameManager.Instance.score);
     }
 
     /// <summary>

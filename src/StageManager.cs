@@ -58,8 +58,7 @@ public class StageManager : MonoBehaviour
         int randomCount = Random.Range(0, spawnSideObjSrcs.Length);
         if (randomCount != 0)
         {
-            GameObject temp = Instantiate(spawnSideObjSrcs[randomCount], pos, rot);
-            newObj = temp;
+            newObj = Instantiate(spawnSideObjSrcs[randomCount], pos, rot);
         }
     }
 
@@ -72,8 +71,7 @@ public class StageManager : MonoBehaviour
         int randomCount = Random.Range(0, spawnMiddleSrcs.Length);
         if (randomCount != 0)
         {
-            GameObject temp = Instantiate(spawnMiddleSrcs[randomCount], pos, rot);
-            newObj = temp;
+            newObj = Instantiate(spawnMiddleSrcs[randomCount], pos, rot);
         }
     }
 
@@ -120,11 +118,6 @@ public class StageManager : MonoBehaviour
                         SpawnMapSide(new Vector3(0, targetPosY, 0), randomRot, out temp);
                         nextMapType = EMAPTYPE.MIDDLE;
                         break;
-                }
-
-                if (temp != null)
-                {
-                    Map scr = temp.GetComponent<Map>();
                 }
 
                 // The target advances even when the roll spawned nothing, leaving a gap instead of

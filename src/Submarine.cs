@@ -146,11 +146,6 @@ public partial class Submarine : MonoBehaviour
     /// </summary>
     IEnumerator DownFuelCoroutine()
     {
-        bool isHaveSubCannon = false;
-        if (selectedCannon.Count > 0)
-        {
-            isHaveSubCannon = true;
-        }
         while (!isDie)
         {
             fuelNow -= (fuelMinusPerSec * Time.deltaTime);
@@ -455,14 +450,13 @@ public partial class Submarine : MonoBehaviour
         float prevMaxSpeed = maxSpeed;
         maxSpeed = 999999f;
         float totalTime = 0f;
-        float dura = duration;
         WaitForFixedUpdate wait = new WaitForFixedUpdate();
         yield return wait;
         while (true)
         {
             rigidbody2D.velocity = rigidbody2D.velocity.normalized * 7f;
             totalTime += Time.fixedDeltaTime;
-            if (totalTime >= dura)
+            if (totalTime >= duration)
             {
                 break;
             }
