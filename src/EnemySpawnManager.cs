@@ -21,7 +21,7 @@ public class EnemySpawnManager : MonoBehaviour
     // 최대 5칸
     const int posSize = 5;
     // x 위치 모음
-    float[] posX = new float[5];
+    float[] posX = new float[posSize];
 
     // 적 레벨
     public int enemyLevel;
@@ -148,26 +148,26 @@ public class EnemySpawnManager : MonoBehaviour
             // 스폰 적
             else
             {
-                Spawn(cameraTrans.position.y + 5f, EENEMYTYPE.NORMAL);
+                Spawn(nextSpawnPosY, EENEMYTYPE.NORMAL);
             }
 
             if (enemyLevel >= 5 && enemyLevel < 10)
             {
                 if (myHeightRatio > 0.5f)
-                    Spawn(cameraTrans.position.y + 5f, EENEMYTYPE.WORM);
+                    Spawn(nextSpawnPosY, EENEMYTYPE.WORM);
             }
             else if (enemyLevel >= 10 && enemyLevel <= 20)
             {
                 if (myHeightRatio > 0.5f)
-                    Spawn(cameraTrans.position.y + 5f, EENEMYTYPE.FOLLOW);
+                    Spawn(nextSpawnPosY, EENEMYTYPE.FOLLOW);
             }
             else if (enemyLevel > 20)
             {
                 if (myHeightRatio > 0.5f)
                 {
-                    Spawn(cameraTrans.position.y + 5f, EENEMYTYPE.SCALE);
+                    Spawn(nextSpawnPosY, EENEMYTYPE.SCALE);
 
-                    Spawn(cameraTrans.position.y + 5f, EENEMYTYPE.SHOOT);
+                    Spawn(nextSpawnPosY, EENEMYTYPE.SHOOT);
                 }
             }
             enemyLevel++;

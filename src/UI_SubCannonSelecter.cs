@@ -19,8 +19,7 @@ public class UI_SubCannonSelecter : MonoBehaviour
     {
        dontHaveList.Clear();
        
-        // Cannon types 0-11 are assumed; a new type must also raise this bound.
-        for (int i = 0; i < 12; i++)
+        for (int i = 0; i < (int)ESUBCANNON.NONE_END; i++)
         {
             if (PlayerInfo.Instance.GetSubCannonHave((ESUBCANNON)i))
             {
