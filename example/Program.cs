@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using UnityHost;
 
 /// <summary>
-/// The start: builds scene 0, then plays typed commands one a line (see DESIGN.md, "The start").
+/// The start: builds scene 0, then plays typed commands one a line (see README.md, "Start").
 /// Tests drive the same path through Start, Run and Show.
 /// </summary>
 public static class Program

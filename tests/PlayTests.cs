@@ -8,8 +8,8 @@ using UnityHost;
 using Xunit;
 
 /// <summary>
-/// Jobs 13-23 and 28 of JOBS.md (a round: steering, camera and score, stage, waves, shots, planes, bosses, hits, fuel,
-/// pause, game over, reset): one short test each, played from the start (example/) as a player types it.
+/// A round (steering, camera and score, stage, waves, shots, planes, bosses, hits, fuel, pause, game over, reset):
+/// one short test each, played from the start (example/) as a player types it.
 /// </summary>
 public class PlayTests
 {

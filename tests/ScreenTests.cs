@@ -4,7 +4,7 @@ using System.Linq;
 using Xunit;
 
 /// <summary>
-/// Jobs 1-12 and 24-27 of JOBS.md (the screens around a round, the shop, ads, the debug popup): one short test each,
+/// The screens around a round, the shop, ads, the debug popup: one short test each,
 /// played from the start (example/) as a player types it.
 /// </summary>
 public class ScreenTests
